@@ -1,0 +1,5 @@
+public enum LevelState
+{
+	NotPass,
+	Pass,
+}
