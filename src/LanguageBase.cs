@@ -1,5 +1,3 @@
-using UnityEngine;
-
 public abstract class LanguageBase
 {
 	public abstract string _messageOfSocial (SocialMode mode);

@@ -22,7 +22,7 @@ public class LanguageChinese : LanguageBase
 					"，我只花了" + CountDown.instance.getUsedTime() + "秒就拿到了的三星评分。";
 			} else {
 				return "《停车大师3D:巴士版》，我只花了" + CountDown.instance.getUsedTime() +
-					"就过了第" + (GameConfig.nLevel + 1) + "关。";
+					"秒就过了第" + (GameConfig.nLevel + 1) + "关。";
 			}
 			
 		default:
