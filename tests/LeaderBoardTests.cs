@@ -173,7 +173,10 @@ public class LeaderBoardTests
 		int leader = ParseSave.instance.leader_max_star_and_min_time;
 
 		Application.LoadLevel ("Level");
+		ParseSave.instance.setLeaderBoard_of_level (9, -1);
+		ParseSave.instance.leader_max_star_and_min_time = 0;
 		manager.leaderBoard_Level.updateAllValue ();
+		waitFor (() => ParseSave.instance.getLeaderBoard_of_level (9) == 1 && ParseSave.instance.leader_max_star_and_min_time == leader);
 		otherPlayer (9, 10, 1, 5);
 		waitFor (() => ParseSave.instance.getLeaderBoard_of_level (9) == 2 && ParseSave.instance.leader_max_star_and_min_time == leader + 1);
 
