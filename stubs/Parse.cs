@@ -119,14 +119,16 @@ namespace Parse
 			// The place of nTime among the passed times (0 is not passed) of the column nLevel.
 			{ "getLeaderBoard_Level", p => {
 					string column = (string)p ["nLevel"];
-					return 1 + ParseObject.GetQuery ("Level").find ().Count (o => o.time (column) > 0 && o.time (column) < Convert.ToInt32 (p ["nTime"]));
+					int nTime = Convert.ToInt32 (p ["nTime"]);
+					return 1 + ParseObject.GetQuery ("Level").find ().Count (o => o.time (column) > 0 && o.time (column) < nTime);
 				}
 			},
 			// The share of players whose time is worse than nTime: greater, or not passed.
 			{ "getLeaderBoard_LevelUp", p => {
 					string column = (string)p ["nLevel"];
+					int nTime = Convert.ToInt32 (p ["nTime"]);
 					List<ParseObject> players = ParseObject.GetQuery ("Level").find ();
-					return (double)players.Count (o => o.time (column) > Convert.ToInt32 (p ["nTime"]) || o.time (column) == 0) / players.Count;
+					return (double)players.Count (o => o.time (column) > nTime || o.time (column) == 0) / players.Count;
 				}
 			},
 			// Lowers the world record of nLevel to nTime, then answers the 16 records.
