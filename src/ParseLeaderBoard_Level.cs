@@ -50,7 +50,7 @@ public class ParseLeaderBoard_Level:ParseLeaderBoard
 		ParseQuery<ParseObject> query = ParseObject.GetQuery (this._key_of_classname).WhereEqualTo (_key_of_udid, _udid);
 		query.CountAsync().ContinueWith(task => 
 			{
-				if(task.IsCompleted)
+				if(task.IsCompletedSuccessfully)
 				{
 					int count = task.Result;
 
@@ -82,7 +82,7 @@ public class ParseLeaderBoard_Level:ParseLeaderBoard
 					{
 						query.FindAsync ().ContinueWith (temp =>
 							{
-								if(temp.IsCompleted)
+								if(temp.IsCompletedSuccessfully)
 								{
 									IEnumerable<ParseObject> introductions = temp.Result;
 									// If several records share the udid, the last one is kept. If
@@ -250,7 +250,7 @@ public class ParseLeaderBoard_Level:ParseLeaderBoard
 					Debug.Log ("getLeaderBoard_PassLevel 再次接收");
 					getLeaderBoard_PassLevel();
 				}
-				if (t.IsCompleted) 
+				if (t.IsCompletedSuccessfully) 
 				{
 		
 					Debug.Log ("IsCompleted getLeaderBoard_PassLevel t.Result:" + int.Parse (t.Result.ToString ()));
@@ -270,7 +270,7 @@ public class ParseLeaderBoard_Level:ParseLeaderBoard
 		ParseCloud.CallFunctionAsync<object>("getLeaderBoard_Level",dict).ContinueWith(t => 
 			{
 			Debug.Log ("接收关卡 " + level + " 数据完成");
-				if (t.IsCompleted) 
+				if (t.IsCompletedSuccessfully) 
 				{
 					// Repeats while the level list scene stays open.
 					if(ParseManager.instance.isLevelScene)  
@@ -306,7 +306,7 @@ public class ParseLeaderBoard_Level:ParseLeaderBoard
 			{
 
 			Debug.Log ("~~~~~~~~~~接收完成 BeatOut~~~~~~~~");
-				if (t.IsCompleted) 
+				if (t.IsCompletedSuccessfully) 
 				{
 
 				Debug.Log ("~~~~~~~~~~IsCompleted BeatOut~~~~~~~~");

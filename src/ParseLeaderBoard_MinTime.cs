@@ -18,7 +18,7 @@ public class ParseLeaderBoard_MinTime: ParseLeaderBoard {
 		ParseQuery<ParseObject> query = ParseObject.GetQuery(_key_of_classname);
 		
 		query.CountAsync().ContinueWith(task => {
-			if (!task.IsCompleted)
+			if (!task.IsCompletedSuccessfully)
 			{
 				// A failed count restarts the whole load from scratch, repeating until it
 				// succeeds.
@@ -29,7 +29,7 @@ public class ParseLeaderBoard_MinTime: ParseLeaderBoard {
 			}
 			
 			query.FindAsync().ContinueWith(temp =>{
-				if (temp.IsCompleted){
+				if (temp.IsCompletedSuccessfully){
 					IEnumerable<ParseObject> resultList = temp.Result;
 					
 					foreach (var todo in resultList)

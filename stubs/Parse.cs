@@ -77,6 +77,9 @@ namespace Parse
 		readonly string className;
 		readonly Func<ParseObject, bool> where;
 
+		// A test's own call sets these: that many next counts or searches fail, as when the device is offline.
+		public static int countFailures, findFailures;
+
 		internal ParseQuery (string className, Func<ParseObject, bool> where)
 		{
 			this.className = className;
@@ -90,11 +93,19 @@ namespace Parse
 
 		public Task<int> CountAsync ()
 		{
+			if (countFailures > 0) {
+				countFailures--;
+				return Task.FromException<int> (new Exception ("offline"));
+			}
 			return Task.FromResult (find ().Count);
 		}
 
 		public Task<IEnumerable<T>> FindAsync ()
 		{
+			if (findFailures > 0) {
+				findFailures--;
+				return Task.FromException<IEnumerable<T>> (new Exception ("offline"));
+			}
 			return Task.FromResult (find ().Select (o => (T)new ParseObject (className) { ObjectId = o.ObjectId, fields = new Dictionary<string, object> (o.fields) }));
 		}
 

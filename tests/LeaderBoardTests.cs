@@ -87,6 +87,14 @@ public class LeaderBoardTests
 		start ();
 		Assert.Equal (saved.ObjectId, record ("record-player").ObjectId);
 
+		// Offline for a moment: a failed count, then a failed search, are asked again.
+		Thread.Sleep (100);
+		ParseSave.instance.leader_max_star_and_min_time = 0;
+		ParseQuery<ParseObject>.countFailures = 1;
+		ParseQuery<ParseObject>.findFailures = 1;
+		new ParseLeaderBoard_Level ();
+		waitFor (() => ParseSave.instance.leader_max_star_and_min_time != 0);
+
 		// The same stars in less time rank higher; in more time, lower. Nothing is uploaded again.
 		otherPlayer (0, 0, 500, 60);
 		otherPlayer (0, 0, 500, 70);
@@ -148,6 +156,12 @@ public class LeaderBoardTests
 		waitFor (() => ParseSave.instance.getMinTime_of_level (15) != -1);
 		ParseObject minTimes = ParseObject.GetQuery ("QtyTime").FindAsync ().Result.Single ();
 		Assert.Equal (Enumerable.Range (0, 16).Select (i => minTimes.Get<int> ("level_" + i)), Enumerable.Range (0, 16).Select (ParseSave.instance.getMinTime_of_level));
+
+		ParseSave.instance.setMinTime_of_level (15, -1);
+		ParseQuery<ParseObject>.countFailures = 1;
+		ParseQuery<ParseObject>.findFailures = 1;
+		new ParseLeaderBoard_MinTime ();
+		waitFor (() => ParseSave.instance.getMinTime_of_level (15) != -1);
 
 		manager.leaderBoard_MinTime.getLeaderBoard_BestResult (7);
 		passLevel (8, 12, 1);
