@@ -87,7 +87,8 @@ public class LeaderBoardTests
 		start ();
 		Assert.Equal (saved.ObjectId, record ("record-player").ObjectId);
 
-		// Offline for a moment: a failed count, then a failed search, are asked again.
+		// Offline for a moment: a failed count, then a failed search, are asked again. The wait lets
+		// the world records' search from start () pass first, so that it takes neither failure.
 		Thread.Sleep (100);
 		ParseSave.instance.leader_max_star_and_min_time = 0;
 		ParseQuery<ParseObject>.countFailures = 1;
