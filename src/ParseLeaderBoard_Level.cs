@@ -11,7 +11,7 @@ using Parse;
 public class ParseLeaderBoard_Level:ParseLeaderBoard
 {
 	private const string _key_of_score_passlevel = "pass";
-	private const string _ket_of_score_star = "star";
+	private const string _key_of_score_star = "star";
 	private const string _key_of_score_usedtime = "time";
 
 	public ParseLeaderBoard_Level ()
@@ -64,7 +64,7 @@ public class ParseLeaderBoard_Level:ParseLeaderBoard
 						gameScore.Add (_key_of_os, _os);
 						gameScore.Add (_key_of_score_passlevel, 0);
 						gameScore.Add (_key_of_score_usedtime, 0);
-						gameScore.Add (_ket_of_score_star, 0);
+						gameScore.Add (_key_of_score_star, 0);
 						gameScore.Add ("cheatMode", false);
 
 						// Seeds the 16 per-level columns from local best times; levels outside 0
@@ -145,7 +145,7 @@ public class ParseLeaderBoard_Level:ParseLeaderBoard
 				Debug.Log("********************* 过关时间 ：" + GameSave.instance.passTime);
 
 				// Level stars plus ratedStars, e.g. 30 and 5 upload 35.
-				gameScore[_ket_of_score_star] = GameSave.instance.getAllLevelStar()  + GameSave.instance.ratedStars;
+				gameScore[_key_of_score_star] = GameSave.instance.getAllLevelStar()  + GameSave.instance.ratedStars;
 				gameScore[_key_of_score_passlevel] = GameSave.instance.levelpass;
 				gameScore[_key_of_score_usedtime] = GameSave.instance.passTime;
 
@@ -219,7 +219,7 @@ public class ParseLeaderBoard_Level:ParseLeaderBoard
 				
 				gameScore[_key_of_score_passlevel] = GameSave.instance.levelpass;
 				gameScore[_key_of_score_usedtime] = GameSave.instance.passTime;
-				gameScore[_ket_of_score_star] = GameSave.instance.getAllLevelStar() + GameSave.instance.ratedStars;
+				gameScore[_key_of_score_star] = GameSave.instance.getAllLevelStar() + GameSave.instance.ratedStars;
 				gameScore.SaveAsync();
 
 				if (t.IsCompleted) 
