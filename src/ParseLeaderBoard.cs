@@ -66,12 +66,12 @@ public abstract class ParseLeaderBoard
 					
 				query.FindAsync ().ContinueWith (temp => {
 
-					IEnumerable<ParseObject> introductions = temp.Result;
+					IEnumerable<ParseObject> records = temp.Result;
 
 
-					foreach (ParseObject introduction in introductions) {
+					foreach (ParseObject record in records) {
 
-						gameScore = introduction;
+						gameScore = record;
 
 						Debug.Log (_key_of_classname + "Count = " + count + " gameScore.ObjectId = " + gameScore.ObjectId);
 

@@ -84,13 +84,13 @@ public class ParseLeaderBoard_Level:ParseLeaderBoard
 							{
 								if(temp.IsCompletedSuccessfully)
 								{
-									IEnumerable<ParseObject> introductions = temp.Result;
+									IEnumerable<ParseObject> records = temp.Result;
 									// If several records share the udid, the last one is kept. If
 									// none is found although the count was non-zero, the lookup
 									// starts over.
-									foreach (ParseObject introduction in introductions) 
+									foreach (ParseObject record in records) 
 									{
-										gameScore = introduction;
+										gameScore = record;
 									}
 									if(gameScore != null)
 									{

@@ -32,11 +32,11 @@ public class ParseLeaderBoard_MinTime: ParseLeaderBoard {
 				if (temp.IsCompletedSuccessfully){
 					IEnumerable<ParseObject> resultList = temp.Result;
 					
-					foreach (var todo in resultList)
+					foreach (var result in resultList)
 					{
 						// Only the last object returned is kept, because each pass overwrites
 						// gameScore.
-						gameScore = todo;
+						gameScore = result;
 					}
 					
 					if (gameScore != null){
