@@ -81,8 +81,7 @@ public class ParseLeaderBoard_MinTime: ParseLeaderBoard {
 			if (task.IsCanceled || task.IsFaulted){
 				getLeaderBoard_BestResult(level);
 			}else if (task.IsCompleted){
-				string tasking = task.Result.ToString();
-				string[] arrStr = tasking.Split('|');
+				string[] arrStr = task.Result.ToString().Split('|');
 				Debug.Log("arrStr.Length = " + arrStr.Length);
 				
 				// The reply must split on '|' into exactly 17 parts; otherwise nothing is stored,
