@@ -84,12 +84,13 @@ public class LeaderBoardTests
 		waitFor (() => ParseSave.instance.getLeaderBoard_of_level (0) == 2 && ParseSave.instance.getLeaderBoard_of_level (1) == 1);
 		Assert.Equal (-1, ParseSave.instance.getLeaderBoard_of_level (2));
 
+		ParseSave.instance.setMinTime_of_level (15, -1);
 		start ();
 		Assert.Equal (saved.ObjectId, record ("record-player").ObjectId);
 
-		// Offline for a moment: a failed count, then a failed search, are asked again. The wait lets
-		// the world records' search from start () pass first, so that it takes neither failure.
-		Thread.Sleep (100);
+		// Offline for a moment: a failed count, then a failed search, are asked again. Waiting for the
+		// world records from start () lets their search pass first, so that it takes neither failure.
+		waitFor (() => ParseSave.instance.getMinTime_of_level (15) != -1);
 		ParseSave.instance.leader_max_star_and_min_time = 0;
 		ParseQuery<ParseObject>.countFailures = 1;
 		ParseQuery<ParseObject>.findFailures = 1;
